@@ -51,7 +51,7 @@ public class BalloonHitLogic : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (hit){
-			GameObject go = (GameObject)Resources.Load("/Prefabs/BlastedBalloon", typeof(GameObject));
+			GameObject go = (GameObject)Instantiate(Resources.Load("/Prefabs/BlastedBalloon", typeof(GameObject)));
 			go.transform.position = new Vector2(transform.position.x, transform.position.y);
 			rigidbody2D.velocity = fallForce;
 			go.rigidbody2D.velocity = fallForce;

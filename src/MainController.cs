@@ -470,7 +470,7 @@ public class MainController : MonoBehaviour {
 
 	void CreateBalloons()
 	{
-		GameObject newfireflower = (GameObject)Resources.Load("/Prefabs/Balloon", typeof(GameObject));
+		GameObject newfireflower = (GameObject)Instantiate(Resources.Load("/Prefabs/Balloon", typeof(GameObject)));
 
 		float PosX = Random.Range(-10.0f,7.0f);
 		float speedVariancey =  Random.Range(2.9f,4);
