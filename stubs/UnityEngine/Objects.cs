@@ -107,9 +107,11 @@ namespace UnityEngine {
 	public class Collider2D : Behaviour {
 		public float radius = 0.5f;
 
+		internal float reach { get { return radius * System.Math.Abs (transform.localScale.x); } }
+
 		internal bool Holds (Vector3 point, float margin) {
 			Vector3 d = point - transform.position;
-			float r = radius * System.Math.Abs (transform.localScale.x) + margin;
+			float r = reach + margin;
 			return d.x * d.x + d.y * d.y < r * r;
 		}
 	}

@@ -64,7 +64,7 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider2D a = colliders[i], b = colliders[j];
-					if (a.Holds (b.transform.position, b.radius * Math.Abs (b.transform.localScale.x)) && now.Add ((a, b)) && !touching.Contains ((a, b))) {
+					if (a.Holds (b.transform.position, b.reach) && now.Add ((a, b)) && !touching.Contains ((a, b))) {
 						Trigger (a, b);
 						Trigger (b, a);
 					}
