@@ -120,8 +120,8 @@ public static class Program {
 		balloonHit.fifty = fifty;
 		balloonHit.blast = blast;
 		balloonHit.blastsound = blastsound;
-		Player.resources["/Prefabs/Balloon"] = balloon;
-		Player.resources["/Prefabs/BlastedBalloon"] = Prefab ("BlastedBalloon");
+		Player.resources["Prefabs/Balloon"] = balloon;
+		Player.resources["Prefabs/BlastedBalloon"] = Prefab ("BlastedBalloon");
 		level.bulletFired = Prefab ("bulletFired", "bulletfired");
 		level.bulletFired.AddComponent<Collider2D> ().radius = 0.1f;
 		level.bulletFired.transform.position = level.center.position;

@@ -9,6 +9,7 @@ using UnityEngine;
 public class BalloonHitLogic : MonoBehaviour {
 
 	bool hit;
+	bool falling;
 	public Vector2 fallForce = new Vector2(0, -6.0f);
 	private Vector2 lvlspeedUp = new Vector2(0, 0.5f);
 	public GameObject fifty;
@@ -24,7 +25,7 @@ public class BalloonHitLogic : MonoBehaviour {
 	
 	void OnTriggerEnter2D(Collider2D collider) {
 		Debug.Log("OnCollisionEnter");
-		if (collider.gameObject.tag == "bulletfired" && hit == false){
+		if (collider.gameObject.tag == "bulletfired" && hit == false && falling == false){
 			hit = true;
 			// The bullet is removed only when the hit happens at or above y = -4.9.
 			if (collider.gameObject.transform.position.y >= -4.9f){
@@ -51,13 +52,14 @@ public class BalloonHitLogic : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (hit){
-			GameObject go = (GameObject)Instantiate(Resources.Load("/Prefabs/BlastedBalloon", typeof(GameObject)));
+			GameObject go = (GameObject)Instantiate(Resources.Load("Prefabs/BlastedBalloon", typeof(GameObject)));
 			go.transform.position = new Vector2(transform.position.x, transform.position.y);
 			rigidbody2D.velocity = fallForce;
 			go.rigidbody2D.velocity = fallForce;
 			rigidbody2D.gravityScale = 1;
 			GetComponent<Animator>().speed = 0;
 			hit = false;
+			falling = true;
 		}
 
 		if (this.transform.position.y > 5.8){

@@ -9,6 +9,7 @@ using UnityEngine;
 public class ChickenHitLogic : MonoBehaviour {
 
 	bool hit;
+	bool falling;
 	public Vector2 fallForce = new Vector2(0, -6.0f);
 	private Vector2 lvlspeedUp = new Vector2(0, 0.5f);
 
@@ -22,7 +23,7 @@ public class ChickenHitLogic : MonoBehaviour {
 	
 	void OnTriggerEnter2D(Collider2D collider) {
 		Debug.Log("OnCollisionEnter");
-		if (collider.gameObject.tag == "bulletfired" && hit == false){
+		if (collider.gameObject.tag == "bulletfired" && hit == false && falling == false){
 			hit = true;
 			if (collider.gameObject.transform.position.y >= -4.9f){
 				Destroy(collider.gameObject);
@@ -42,7 +43,7 @@ public class ChickenHitLogic : MonoBehaviour {
 			// The repeating invoke cancels itself on its first run, so it fires only once, one
 			// second later.
 			InvokeRepeating("killPointsAnim", 1f, 1f);
-		}else if (collider.gameObject.tag == "plane"){
+		}else if (collider.gameObject.tag == "plane" && falling == false){
 			hit = true;
 		}
 		
@@ -62,6 +63,7 @@ public class ChickenHitLogic : MonoBehaviour {
 			rigidbody2D.gravityScale = 1;
 			GetComponent<Animator>().speed = 0;
 			hit = false;
+			falling = true;
 		}
 		
 		if (this.transform.position.y > 5.8){

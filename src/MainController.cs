@@ -470,7 +470,7 @@ public class MainController : MonoBehaviour {
 
 	void CreateBalloons()
 	{
-		GameObject newfireflower = (GameObject)Instantiate(Resources.Load("/Prefabs/Balloon", typeof(GameObject)));
+		GameObject newfireflower = (GameObject)Instantiate(Resources.Load("Prefabs/Balloon", typeof(GameObject)));
 
 		float PosX = Random.Range(-10.0f,7.0f);
 		float speedVariancey =  Random.Range(2.9f,4);
@@ -543,7 +543,8 @@ public class MainController : MonoBehaviour {
 				if(isGameOver || isLevelPass)
 				if(Input.GetTouch(0).phase == TouchPhase.Began && isLevelPass){
 					
-					MainMenuScrpt.currentLevel += 1;
+					if (MainMenuScrpt.currentLevel < 25)
+						MainMenuScrpt.currentLevel += 1;
 					PlayerPrefs.SetInt ("levels", MainMenuScrpt.currentLevel);
 					PlayerPrefs.SetInt ("score", currentScore);
 					Application.LoadLevel("Level"+ MainMenuScrpt.currentLevel);
@@ -649,7 +650,7 @@ public class MainController : MonoBehaviour {
 		}
 		
 		// Start on key press
-		if (Input.GetKeyDown(KeyCode.DownArrow))
+		if (Input.GetKeyDown(KeyCode.DownArrow) && gameStarted == false)
 		{
 			CancelInvoke ("blinkTapScreen");
 			StartOnTap ();

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class PlaneHitLogic : MonoBehaviour {
 	private bool hit;
+	private bool falling;
 	public Vector2 fallForce = new Vector2 (0f,-8f);
 	private Vector2 lvlspeedUp = new Vector2(0f,0.5f);
 	
@@ -18,7 +19,7 @@ public class PlaneHitLogic : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collider)
 	{
 		Debug.Log ("OnCollisionEnter");
-		if(collider.gameObject.tag == "bulletfired" && !hit)
+		if(collider.gameObject.tag == "bulletfired" && !hit && !falling)
 		{
 			hit = true;
 			
@@ -52,6 +53,7 @@ public class PlaneHitLogic : MonoBehaviour {
 			rigidbody2D.gravityScale = 1f;
 			GetComponent<Animator>().speed = 0;
 			hit = false;
+			falling = true;
 		}
 		if(this.transform.position.y > 5.8f)
 		{

@@ -48,8 +48,8 @@ public class GameTests {
 	}
 
 	// Shoots a live target, chosen by test, so that the bullet meets it on the screen, clear of the
-	// buttons and of other targets, until the bullet is gone and a target falls; answers it and the
-	// score before the shot.
+	// buttons and of other targets, until the bullet is gone and the target alone falls; a second
+	// bullet, two frames behind, meets it as it starts to fall. Answers it and the score before.
 	(GameObject, int) Hit (Func<GameObject, bool> test) {
 		Vector3 center = Find ("center").transform.position;
 		for (int tries = 0; tries < 1000; tries++) {
@@ -64,12 +64,12 @@ public class GameTests {
 				if (Math.Abs (at.x) > 6 || at.y > 3.4f || at.y < -4.5f || time < 0.1f
 					|| Player.live.Any (go => go != target && go.collider2D != null && go.tag != "bulletfired" && Distance (At (go, time), at) < 2.5f))
 					continue;
-				int before = int.Parse (Score);
+				int before = int.Parse (Score), falling = Player.live.Count (go => go.rigidbody2D?.gravityScale == 1);
 				Vector3 s = Camera.main.WorldToScreenPoint (at);
 				Do ($"tap {s.x} {s.y}");
 				GameObject bullet = Player.live.LastOrDefault (go => go.name == "bulletFired(Clone)");
-				Do ($"wait {time + 0.1f}");
-				if (target.rigidbody2D.gravityScale == 1 && !Player.live.Contains (bullet))
+				Do ("wait 0.02", $"tap {s.x} {s.y}", $"wait {time + 0.1f}");
+				if (target.rigidbody2D.gravityScale == 1 && !Player.live.Contains (bullet) && Player.live.Count (go => go.rigidbody2D?.gravityScale == 1) == falling + 1)
 					return (target, before);
 				break;
 			}
@@ -226,9 +226,10 @@ public class GameTests {
 			Assert.Equal (before + (kind == "bigChick" ? 10 : 30), int.Parse (Score));
 			Assert.True (chicken.rigidbody2D.velocity.y < 0);
 			string popup = kind == "bigChick" ? "tenPoints(Clone)" : "thirtyPoints(Clone)";
-			Assert.Contains (Player.live, go => go.name == popup);
+			GameObject[] popups = Player.live.Where (go => go.name == popup).ToArray ();
+			Assert.NotEmpty (popups);
 			Do ("wait 1");
-			Assert.DoesNotContain (Player.live, go => go.name == popup);
+			Assert.DoesNotContain (Player.live, popups.Contains);
 		}
 	}
 
