@@ -47,6 +47,9 @@ public class GameTests {
 		return new Vector3 (p.x + v.x * time, p.y + v.y * time, 0);
 	}
 
+	// How many live bodies fall under gravity.
+	static int Falling () { return Player.live.Count (go => go.rigidbody2D?.gravityScale == 1); }
+
 	// Shoots a live target, chosen by test, so that the bullet meets it on the screen, clear of the
 	// buttons and of other targets, until the bullet is gone and the target alone falls; a second
 	// bullet, two frames behind, meets it as it starts to fall. Answers it and the score before.
@@ -64,12 +67,12 @@ public class GameTests {
 				if (Math.Abs (at.x) > 6 || at.y > 3.4f || at.y < -4.5f || time < 0.1f
 					|| Player.live.Any (go => go != target && go.collider2D != null && go.tag != "bulletfired" && Distance (At (go, time), at) < 2.5f))
 					continue;
-				int before = int.Parse (Score), falling = Player.live.Count (go => go.rigidbody2D?.gravityScale == 1);
+				int before = int.Parse (Score), falling = Falling ();
 				Vector3 s = Camera.main.WorldToScreenPoint (at);
 				Do ($"tap {s.x} {s.y}");
 				GameObject bullet = Player.live.LastOrDefault (go => go.name == "bulletFired(Clone)");
 				Do ("wait 0.02", $"tap {s.x} {s.y}", $"wait {time + 0.1f}");
-				if (target.rigidbody2D.gravityScale == 1 && !Player.live.Contains (bullet) && Player.live.Count (go => go.rigidbody2D?.gravityScale == 1) == falling + 1)
+				if (target.rigidbody2D.gravityScale == 1 && !Player.live.Contains (bullet) && Falling () == falling + 1)
 					return (target, before);
 				break;
 			}
