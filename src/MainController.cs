@@ -59,7 +59,7 @@ public class MainController : MonoBehaviour {
 	private int timeRemaining = 500;
 
 	// For rotation of rifle
-	Vector3 v;
+	Vector3 rifleOffset;
 
 	// Game target Score, calculated on the basis of current level
 	int targetScore;
@@ -384,7 +384,7 @@ public class MainController : MonoBehaviour {
 		reload.enabled = false;
 
 		// Rifle Rotation center
-		v = Rifle.transform.position - center.position;
+		rifleOffset = Rifle.transform.position - center.position;
 
 		// start Game timer
 		InvokeRepeating ("startGameTimer", 1, 1);
@@ -401,16 +401,16 @@ public class MainController : MonoBehaviour {
 
 	void CreateChickens()
 	{
-		GameObject newfireflower = (GameObject)Instantiate (chicken);
+		GameObject newChicken = (GameObject)Instantiate (chicken);
 		float fileSize;
 		float temp = Random.Range (0.15f, 0.36500f);
 		if (temp <= 0.2f) {
-			newfireflower.gameObject.tag = "smallChick";
+			newChicken.gameObject.tag = "smallChick";
 		} else {
-			newfireflower.gameObject.tag = "bigChick";
+			newChicken.gameObject.tag = "bigChick";
 		}
 		fileSize = temp;
-		newfireflower.transform.localScale = new Vector3(fileSize,fileSize,1);
+		newChicken.transform.localScale = new Vector3(fileSize,fileSize,1);
 		
 		float PosY = Random.Range (0.0f, 4.7f);
 		int PosX = Random.Range (1, 10);
@@ -424,8 +424,8 @@ public class MainController : MonoBehaviour {
 		}
 
 		if (PosX % 2 == 0) {
-			newfireflower.transform.position = new Vector3 (-9.7f,PosY,newfireflower.transform.position.z);
-			newfireflower.transform.Rotate(0,180,0);
+			newChicken.transform.position = new Vector3 (-9.7f,PosY,newChicken.transform.position.z);
+			newChicken.transform.Rotate(0,180,0);
 		} else {
 			speedVariancex = Random.Range(-0.3f, -2);
 			if (MainMenuScrpt.currentLevel > 2 && MainMenuScrpt.currentLevel < 4) {
@@ -433,7 +433,7 @@ public class MainController : MonoBehaviour {
 			} else if (MainMenuScrpt.currentLevel >= 4) {
 				speedVariancex = Random.Range(-1.5f, -4);
 			}
-			newfireflower.transform.position = new Vector3 (9.7f,PosY,newfireflower.transform.position.z);
+			newChicken.transform.position = new Vector3 (9.7f,PosY,newChicken.transform.position.z);
 		}
 
 		float speedVariancey = 0;
@@ -445,40 +445,40 @@ public class MainController : MonoBehaviour {
 		}
 		
 		Vector2 speed = new Vector2 (speedVariancex, speedVariancey );
-		newfireflower.rigidbody2D.velocity = speed;
+		newChicken.rigidbody2D.velocity = speed;
 	}
 
 	void CreatePlane ()
 	{
-		GameObject newfireflower = (GameObject)Instantiate (plane);
+		GameObject newPlane = (GameObject)Instantiate (plane);
 
 		float PosY = Random.Range (0.0f, 4.7f);
 		int PosX = Random.Range (1, 10);
 
 		float speedVariancex = Random.Range (3.9f, 4);
 		if (PosX % 2 == 0) {
-			newfireflower.transform.position = new Vector3 (-15.7f, PosY, newfireflower.transform.position.z);
-			newfireflower.transform.Rotate (0, 180, 0);
+			newPlane.transform.position = new Vector3 (-15.7f, PosY, newPlane.transform.position.z);
+			newPlane.transform.Rotate (0, 180, 0);
 		} else {
 			speedVariancex = Random.Range (-3.9f, -4);
-			newfireflower.transform.position = new Vector3 (15.7f, PosY, newfireflower.transform.position.z);
+			newPlane.transform.position = new Vector3 (15.7f, PosY, newPlane.transform.position.z);
 		}
 
 		Vector2 speed = new Vector2 (speedVariancex, 0);
-		newfireflower.rigidbody2D.velocity = speed;
+		newPlane.rigidbody2D.velocity = speed;
 	}
 
 	void CreateBalloons()
 	{
-		GameObject newfireflower = (GameObject)Instantiate(Resources.Load("Prefabs/Balloon", typeof(GameObject)));
+		GameObject newBalloon = (GameObject)Instantiate(Resources.Load("Prefabs/Balloon", typeof(GameObject)));
 
 		float PosX = Random.Range(-10.0f,7.0f);
 		float speedVariancey =  Random.Range(2.9f,4);
 
-		newfireflower.transform.position = new Vector3 (PosX, -7.0f, newfireflower.transform.position.z);
+		newBalloon.transform.position = new Vector3 (PosX, -7.0f, newBalloon.transform.position.z);
 
 		Vector2 speed = new Vector2 (0, speedVariancey);
-		newfireflower.rigidbody2D.velocity = speed;
+		newBalloon.rigidbody2D.velocity = speed;
 	}
 
 
@@ -578,15 +578,15 @@ public class MainController : MonoBehaviour {
 			} else {
 				if (Input.GetTouch (0).phase == TouchPhase.Began && Time.timeScale == 1) {
 					//Get the Screen position of the mouse
-					Vector2 pC = new Vector2 (Rifle.transform.position.x, Rifle.transform.position.y);
-					Vector3 temp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
-					Vector2 position = new Vector2 (temp.x, temp.y);
+					Vector2 pivot = new Vector2 (Rifle.transform.position.x, Rifle.transform.position.y);
+					Vector3 touchPoint = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+					Vector2 position = new Vector2 (touchPoint.x, touchPoint.y);
 					Mark.transform.position = position;
 					
 					if (center != null)
-						pC = Camera.main.WorldToScreenPoint (center.position);
-					Vector2 v2 = (Input.GetTouch (0).position - pC);
-					float angle = Mathf.Atan2 (v2.y, v2.x) * Mathf.Rad2Deg;
+						pivot = Camera.main.WorldToScreenPoint (center.position);
+					Vector2 aim = (Input.GetTouch (0).position - pivot);
+					float angle = Mathf.Atan2 (aim.y, aim.x) * Mathf.Rad2Deg;
 					Quaternion quat = Quaternion.AngleAxis (angle + 270, Vector3.forward);
 					Rifle.transform.rotation = quat;
 

@@ -45,11 +45,11 @@ public class PlaneHitLogic : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(hit){
-			GameObject temp2 = (GameObject)Instantiate(blast);
-			temp2.transform.position = new Vector2(this.transform.position.x,this.transform.position.y);
+			GameObject newBlast = (GameObject)Instantiate(blast);
+			newBlast.transform.position = new Vector2(this.transform.position.x,this.transform.position.y);
 			
 			rigidbody2D.velocity = fallForce;
-			temp2.rigidbody2D.velocity = fallForce;
+			newBlast.rigidbody2D.velocity = fallForce;
 			rigidbody2D.gravityScale = 1f;
 			GetComponent<Animator>().speed = 0;
 			hit = false;
