@@ -207,8 +207,7 @@ public class MainController : MonoBehaviour {
 		}
 
 		if ((targetScore - currentScore) < 500 && MainMenuScrpt.currentLevel > 2) {
-			int diff = 0;
-			diff = targetScore - currentScore;
+			int diff = targetScore - currentScore;
 			if (diff < 500 && diff >= 400) {
 				targetScore = targetScore + 100;
 			} else if (diff < 400 && diff >= 300) {
@@ -235,8 +234,7 @@ public class MainController : MonoBehaviour {
 			PlayerPrefs.SetInt ("score", 0);
 		}
 		
-		int score = PlayerPrefs.GetInt ("score");
-		return score;
+		return PlayerPrefs.GetInt ("score");
 	}
 
   
@@ -402,21 +400,17 @@ public class MainController : MonoBehaviour {
 	void CreateChickens()
 	{
 		GameObject newChicken = (GameObject)Instantiate (chicken);
-		float fileSize;
-		float temp = Random.Range (0.15f, 0.36500f);
-		if (temp <= 0.2f) {
-			newChicken.gameObject.tag = "smallChick";
+		float chickSize = Random.Range (0.15f, 0.36500f);
+		if (chickSize <= 0.2f) {
+			newChicken.tag = "smallChick";
 		} else {
-			newChicken.gameObject.tag = "bigChick";
+			newChicken.tag = "bigChick";
 		}
-		fileSize = temp;
-		newChicken.transform.localScale = new Vector3(fileSize,fileSize,1);
+		newChicken.transform.localScale = new Vector3(chickSize,chickSize,1);
 		
 		float PosY = Random.Range (0.0f, 4.7f);
 		int PosX = Random.Range (1, 10);
-		float speedVariancex;
-		
-		speedVariancex = Random.Range(0.3f, 2);
+		float speedVariancex = Random.Range(0.3f, 2);
 		if (MainMenuScrpt.currentLevel > 2 && MainMenuScrpt.currentLevel < 4) {
 			speedVariancex = Random.Range(0.8f, 3.5f);
 		} else if (MainMenuScrpt.currentLevel >= 4) {
@@ -444,8 +438,7 @@ public class MainController : MonoBehaviour {
 			speedVariancey = -0.3f;
 		}
 		
-		Vector2 speed = new Vector2 (speedVariancex, speedVariancey );
-		newChicken.rigidbody2D.velocity = speed;
+		newChicken.rigidbody2D.velocity = new Vector2 (speedVariancex, speedVariancey );
 	}
 
 	void CreatePlane ()
@@ -464,8 +457,7 @@ public class MainController : MonoBehaviour {
 			newPlane.transform.position = new Vector3 (15.7f, PosY, newPlane.transform.position.z);
 		}
 
-		Vector2 speed = new Vector2 (speedVariancex, 0);
-		newPlane.rigidbody2D.velocity = speed;
+		newPlane.rigidbody2D.velocity = new Vector2 (speedVariancex, 0);
 	}
 
 	void CreateBalloons()
@@ -477,8 +469,7 @@ public class MainController : MonoBehaviour {
 
 		newBalloon.transform.position = new Vector3 (PosX, -7.0f, newBalloon.transform.position.z);
 
-		Vector2 speed = new Vector2 (0, speedVariancey);
-		newBalloon.rigidbody2D.velocity = speed;
+		newBalloon.rigidbody2D.velocity = new Vector2 (0, speedVariancey);
 	}
 
 
@@ -501,7 +492,7 @@ public class MainController : MonoBehaviour {
 		}
 
 		if (levelEntry.transform.position.y <= 0.6f) {
-			levelEntry.rigidbody2D.velocity = new Vector2 (0,0.5f);
+			levelEntry.rigidbody2D.velocity = lvlspeedUp;
 		}
 
 		if (Input.touchCount >= 1)
@@ -580,8 +571,7 @@ public class MainController : MonoBehaviour {
 					//Get the Screen position of the mouse
 					Vector2 pivot = new Vector2 (Rifle.transform.position.x, Rifle.transform.position.y);
 					Vector3 touchPoint = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
-					Vector2 position = new Vector2 (touchPoint.x, touchPoint.y);
-					Mark.transform.position = position;
+					Mark.transform.position = new Vector2 (touchPoint.x, touchPoint.y);
 					
 					if (center != null)
 						pivot = Camera.main.WorldToScreenPoint (center.position);

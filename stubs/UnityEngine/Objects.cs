@@ -33,7 +33,6 @@ namespace UnityEngine {
 			Player.live.Add (this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return GetComponent<Transform> (); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D> (); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D> (); } }
